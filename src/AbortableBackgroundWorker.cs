@@ -1,0 +1,39 @@
+using System.ComponentModel;
+using System.Threading;
+
+namespace RagDoram
+{
+    /// <summary>
+    /// Records the thread running DoWork so that Abort can stop the work part way through and
+    /// report it as cancelled.
+    /// </summary>
+    public class AbortableBackgroundWorker : BackgroundWorker
+    {
+        private Thread workerThread;
+
+        protected override void OnDoWork(DoWorkEventArgs e)
+        {
+            this.workerThread = Thread.CurrentThread;
+            try
+            {
+                base.OnDoWork(e);
+            }
+            catch (ThreadAbortException)
+            {
+                e.Cancel = true; //We must set Cancel property to true!
+                Thread.ResetAbort(); //Prevents ThreadAbortException propagation
+            }
+        }
+
+
+        public void Abort()
+        {
+            // Does nothing before DoWork has started or after an earlier Abort.
+            if (this.workerThread != null)
+            {
+                this.workerThread.Abort();
+                this.workerThread = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RagDoram
+{
+    public partial class App : Application
+    {
+    }
+}
