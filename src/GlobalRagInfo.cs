@@ -223,6 +223,11 @@ public static class GlobalRagInfo
         return true;
     }
 
+    public static string GetStringValue<T>(this T value) where T : System.Enum
+    {
+        return StringEnum.GetStringValue<T>(value);
+    }
+
     public enum ITEM_TYPE
     {
         [StringValue("전체")] ALL,

@@ -5,6 +5,12 @@ using System.Text;
 
 namespace RagDoram
 {
+    public enum HttpRequestType
+    {
+        HTTP_REQUEST_TYPE_GET,
+        HTTP_REQUEST_TYPE_POST,
+    };
+
     /// <summary>
     /// Fetches one page per ReadHtml call, using the URI, method and encoding set by a constructor
     /// or SetHtmlInfo.

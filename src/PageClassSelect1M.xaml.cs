@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 using System.Data.SQLite;
 
-using GlobalRagInfo;
+using static GlobalRagInfo;
 
 
 

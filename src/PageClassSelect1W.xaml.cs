@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using GlobalRagInfo;
+using static GlobalRagInfo;
 
 namespace RagDoram {
     public partial class PageClassSelect1W : Page {

@@ -1,4 +1,4 @@
-using GlobalRagInfo;
+using static GlobalRagInfo;
 using System;
 using System.Windows;
 using System.Windows.Controls;

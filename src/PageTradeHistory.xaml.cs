@@ -113,7 +113,7 @@ namespace RagDoram
 
                 // The first search asks for page index 0, while the pager shows this result as
                 // page 1.
-                result = rag_doram.SearchItemOnePage(serachInfo.SearchKeyword, 0, serachInfo.Server, out page_total);
+                result = rag_doram.SearchItemOnePage(serachInfo.SearchKeyword, 0, serachInfo.Server, ref page_total);
                 this.searchTotalPage = page_total;
 
                 this.dataGridItemList.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
@@ -195,7 +195,7 @@ namespace RagDoram
                 RagDoramHelper rag_doram = new RagDoramHelper();
                 List<RagItemInfo> result = new List<RagItemInfo>();
                 int page_total = 0;
-                result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, index, currSearchInfo.Server, out page_total);
+                result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, index, currSearchInfo.Server, ref page_total);
 
                 this.currPageNum = index;
 
@@ -237,7 +237,7 @@ namespace RagDoram
                     List<RagItemInfo> result = new List<RagItemInfo>();
                     int page_total = 0;
                     // Unlike the page buttons, the arrows load data on the UI thread.
-                    result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, this.currPageNum, currSearchInfo.Server, out page_total);
+                    result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, this.currPageNum, currSearchInfo.Server, ref page_total);
 
                     if (this.btnCurrSelectPage != null)
                     {
@@ -288,7 +288,7 @@ namespace RagDoram
                     RagDoramHelper rag_doram = new RagDoramHelper();
                     List<RagItemInfo> result = new List<RagItemInfo>();
                     int page_total = 0;
-                    result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, this.currPageNum, currSearchInfo.Server, out page_total);
+                    result = rag_doram.SearchItemOnePage(currSearchInfo.SearchKeyword, this.currPageNum, currSearchInfo.Server, ref page_total);
 
                     if (this.btnCurrSelectPage != null)
                     {

@@ -8,7 +8,7 @@ using System.Windows.Media.Imaging;
 using System.IO;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
-using static RagDoram.GlobalRagInfo;
+using static GlobalRagInfo;
 
 namespace RagDoram
 {

@@ -652,9 +652,9 @@ namespace RagDoram
 
 
                 string query = string.Empty;
-                // ITEM_ALL counts all rows with no filter on ItemType. Any other value is compared
+                // ALL counts all rows with no filter on ItemType. Any other value is compared
                 // with the stored integer.
-                if(itemType == GlobalRagInfo.ITEM_TYPE.ITEM_ALL)
+                if(itemType == GlobalRagInfo.ITEM_TYPE.ALL)
                 {
                     query = "SELECT COUNT(*) FROM iteminfo;";
                 }
@@ -663,7 +663,7 @@ namespace RagDoram
                     query = "SELECT COUNT(*) FROM iteminfo WHERE ItemType = @itemType;";
                 }
                 SQLiteCommand cmd = new SQLiteCommand(query, this.DatabaseConnection);
-                if(itemType != GlobalRagInfo.ITEM_TYPE.ITEM_ALL)
+                if(itemType != GlobalRagInfo.ITEM_TYPE.ALL)
                 {
                     cmd.Parameters.AddWithValue("@itemType", Convert.ToInt32(itemType));
                 }
