@@ -219,10 +219,9 @@ namespace RagDoram
                 strHref = strHref.Replace("javascript:CallItemDealList", "");
 
                 string[] arrStr = strHref.Split(',');
-                // With the example href, the last comma-separated piece is "'25')"; after ")" is
-                // removed, "'25'" still has its quotes, so Int32.Parse throws a FormatException
-                // that reaches the caller.
-                iLastPage = Int32.Parse(arrStr[arrStr.Length - 1].Replace(")", ""));
+                // With the example href, the last comma-separated piece is "'25')"; the ")" and
+                // the quotes are removed, leaving "25".
+                iLastPage = Int32.Parse(arrStr[arrStr.Length - 1].Replace(")", "").Replace("'", ""));
             }
 
             return iLastPage;
