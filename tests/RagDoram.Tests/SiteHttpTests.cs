@@ -32,6 +32,17 @@ namespace RagDoram.Tests
             Assert.Equal(new[] { 8, 1, 1, 1, 2, 1, 1 }, new[] { last.BaseLevel, last.statusStr, last.statusAgi, last.statusVit, last.statusInt, last.statusDex, last.statusLuk });
         }
 
+        // The rows themselves are parsed by ParseSearchHtml, which needs WPF and System.Drawing and
+        // cannot load on Linux; the page count is read before it, so it is checked here.
+        [Fact]
+        public void SearchItemOnePageReportsTheTotalPageCount()
+        {
+            int totalPage = 0;
+            new RagDoramHelper().SearchItemOnePage("의상", 0, RagServerName.ALL, ref totalPage);
+
+            Assert.Equal(12, totalPage);
+        }
+
         [Fact]
         public void SearchAllItemStopsBeforeLoadingMoreThanTenPages()
         {
