@@ -36,8 +36,8 @@ namespace RagDoram
 
                 // Tag is set as a string in the XAML, so Equals compares it by value with each
                 // class's string value. A button's Tag text must match its class's GetStringValue
-                // exactly, including case and spacing (for example "Taekwon Master" or "Soul
-                // Linker"). The first matching branch wins, so if two classes shared a string
+                // exactly, including case and spacing (for example "권성" or
+                // "소울링커"). The first matching branch wins, so if two classes shared a string
                 // value, the earlier one would be chosen.
                 if (btnTag.Tag.Equals(CLASS_INFO.CLASS_0_NOVICE.GetStringValue()))
                 {

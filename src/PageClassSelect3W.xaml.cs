@@ -42,7 +42,7 @@ namespace RagDoram {
 
                 // Tag comes from XAML as a string, so Equals does an exact, case-sensitive
                 // comparison. A Tag must match the class's string value character for character,
-                // spaces included. For example, "Rune Knight" matches only a value written exactly
+                // spaces included. For example, "룬나이트" matches only a value written exactly
                 // that way.
                 if ( b.Tag.Equals( GlobalRagInfo.StringEnum.GetStringValue( GlobalRagInfo.CLASS_INFO.CLASS_0_NOVICE)))
                 {
@@ -190,8 +190,8 @@ namespace RagDoram {
                 }
                 else if (b.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_REVEL)))
                 {
-                    // The button for this member has the Tag "Rebellion", so this branch matches
-                    // only if CLASS_REVEL's string value is exactly "Rebellion".
+                    // The button for this member has the Tag "리벨리온", CLASS_REVEL's string
+                    // value.
                     classType = GlobalRagInfo.CLASS_INFO.CLASS_REVEL;
                 }
                 else if (b.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_ROYAL_GUARD)))

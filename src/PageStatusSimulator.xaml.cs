@@ -59,6 +59,10 @@ namespace RagDoram
         {
             try
             {
+                // The tables are created and filled first; a repeat insert fails on the primary
+                // key and adds nothing.
+                InitStatusPointTableData();
+                InitStatusPointWeightTableData();
                 LoadStatusPointInfo();
                 LoadStatusPointWeightInfo();
             }

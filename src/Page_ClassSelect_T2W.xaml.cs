@@ -38,7 +38,7 @@ namespace RagDoram
             {
                 // Tag is typed as object, so Equals here is string.Equals only because the XAML
                 // sets each Tag as a plain string. That makes the match exact, ordinal and
-                // case-sensitive: "Rune Knight" matches, "Rune knight" or a trailing space does
+                // case-sensitive: "로드나이트" matches, "로드 나이트" or a trailing space does
                 // not. A Tag changed in the XAML without changing the string value of the enum
                 // member drops to the fallback branch.
                 Button p_button = (Button)sender;
