@@ -10,6 +10,8 @@ namespace RagDoram
         public WindowJobLevelStatusWeight()
         {
             InitializeComponent();
+            // The import below inserts into this table, which nothing else creates first.
+            db.CreateJobLevelStatusWeightTable();
         }
 
         private void button_test_Click(object sender, RoutedEventArgs e)
