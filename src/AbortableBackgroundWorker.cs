@@ -23,12 +23,17 @@ namespace RagDoram
                 e.Cancel = true; //We must set Cancel property to true!
                 Thread.ResetAbort(); //Prevents ThreadAbortException propagation
             }
+            finally
+            {
+                // The pool thread goes on to other work once DoWork returns.
+                this.workerThread = null;
+            }
         }
 
 
         public void Abort()
         {
-            // Does nothing before DoWork has started or after an earlier Abort.
+            // Does nothing before DoWork has started, after it has ended or after an earlier Abort.
             if (this.workerThread != null)
             {
                 this.workerThread.Abort();

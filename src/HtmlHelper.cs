@@ -23,7 +23,7 @@ namespace RagDoram
         private Uri m_uri;
         private string m_strUrl;
         private string m_strContent;
-        private Encoding m_encodingType;
+        private Encoding m_encodingType = Encoding.UTF8;
 
 
         public HtmlHelper()
@@ -47,8 +47,8 @@ namespace RagDoram
 
 
         /// <summary>
-        /// Only the SetHtmlInfo overloads set the encoding. The constructors leave it unset, so
-        /// call one of these before ReadHtml.
+        /// Only the SetHtmlInfo overloads set the encoding. The constructors keep UTF-8, the
+        /// site's encoding.
         /// </summary>
         public void SetHtmlInfo(string url, HttpRequestType requestType, Encoding encodingType)
         {

@@ -151,21 +151,21 @@ namespace RagDoram {
             try {
                 // This sets TLS 1.2 for the whole process, not just this download.
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                WebClient imgClient = new WebClient();
-                System.IO.Stream stream = imgClient.OpenRead(url);
-                System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-                if (bitmap != null) {
-                    if (!System.IO.File.Exists(saveFilename)) {
-                        // The target folder is created on demand so callers can pass nested paths.
-                        if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(saveFilename))) {
-                            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(saveFilename));
+                using (WebClient imgClient = new WebClient())
+                using (System.IO.Stream stream = imgClient.OpenRead(url))
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream)) {
+                    if (bitmap != null) {
+                        if (!System.IO.File.Exists(saveFilename)) {
+                            // The target folder is created on demand so callers can pass nested
+                            // paths; a bare file name is saved in the current folder.
+                            string saveFolder = System.IO.Path.GetDirectoryName(saveFilename);
+                            if (!string.IsNullOrEmpty(saveFolder) && !System.IO.Directory.Exists(saveFolder)) {
+                                System.IO.Directory.CreateDirectory(saveFolder);
+                            }
+                            bitmap.Save(saveFilename, format);
                         }
-                        bitmap.Save(saveFilename, format);
                     }
                 }
-                stream.Flush();
-                stream.Close();
-                imgClient.Dispose();
             }
             catch(Exception ex) {
             }

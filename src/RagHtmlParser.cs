@@ -25,10 +25,9 @@ namespace RagDoram
             HtmlAgilityPack.HtmlDocument htmlDoc = new HtmlAgilityPack.HtmlDocument();
             htmlDoc.LoadHtml(html);
 
-            // SelectSingleNode returns null when the deal table is absent, so a page without it
-            // throws here; this call sits outside the per-row try and the exception leaves the
-            // method.
-            HtmlNodeCollection listCollection = htmlDoc.DocumentNode.SelectSingleNode("//table[@class='listTypeOfDefault dealList']//tbody").SelectNodes("./tr");
+            // A page without the deal table, or with an empty body, gives no rows and an empty
+            // list.
+            HtmlNodeCollection listCollection = htmlDoc.DocumentNode.SelectSingleNode("//table[@class='listTypeOfDefault dealList']//tbody")?.SelectNodes("./tr") ?? new HtmlNodeCollection(null);
 
             List<RagItemInfo> copyedItemInfoList = new List<RagItemInfo>();
 
@@ -79,27 +78,37 @@ namespace RagDoram
                     System.Drawing.Bitmap bitmapItemImg = null;
                     try
                     {
-                        System.Net.WebClient wcImg = new System.Net.WebClient();
-                        // ServicePointManager.SecurityProtocol is process-wide, so setting it here
-                        // also changes every later HTTPS request in the process.
-                        System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+                        using (System.Net.WebClient wcImg = new System.Net.WebClient())
+                        {
+                            // ServicePointManager.SecurityProtocol is process-wide, so setting it here
+                            // also changes every later HTTPS request in the process.
+                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-                        // Any download or decode failure falls through to the fixed placeholder
-                        // image; if that also fails, ItemImage stays null and the row is still
-                        // added.
-                        bitmapItemImg = System.Drawing.Image.FromStream(wcImg.OpenRead(ragItemInfo.ItemImageUrl)) as Bitmap;
-                        ragItemInfo.ItemImage = Convert(bitmapItemImg);
+                            // Any download or decode failure falls through to the fixed placeholder
+                            // image; if that also fails, ItemImage stays null and the row is still
+                            // added.
+                            using (Stream imgStream = wcImg.OpenRead(ragItemInfo.ItemImageUrl))
+                            using (bitmapItemImg = System.Drawing.Image.FromStream(imgStream) as Bitmap)
+                            {
+                                ragItemInfo.ItemImage = Convert(bitmapItemImg);
+                            }
+                        }
                     }
                     catch (Exception ex)
                     {
                         try
                         {
                             // 기본값이 이상 할테니까.
-                            System.Net.WebClient wcImg = new System.Net.WebClient();
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+                            using (System.Net.WebClient wcImg = new System.Net.WebClient())
+                            {
+                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-                            bitmapItemImg = System.Drawing.Image.FromStream(wcImg.OpenRead("http://imgc1.gnjoy.com/games/ro1/20130212_item_deal/itemDeal/images/no-img.gif")) as Bitmap;
-                            ragItemInfo.ItemImage = Convert(bitmapItemImg);
+                                using (Stream imgStream = wcImg.OpenRead("http://imgc1.gnjoy.com/games/ro1/20130212_item_deal/itemDeal/images/no-img.gif"))
+                                using (bitmapItemImg = System.Drawing.Image.FromStream(imgStream) as Bitmap)
+                                {
+                                    ragItemInfo.ItemImage = Convert(bitmapItemImg);
+                                }
+                            }
                         }
                         catch (Exception ex2)
                         {
@@ -283,11 +292,18 @@ namespace RagDoram
                             itemInfo.ItemImageUrl = imgNode.GetAttributeValue("src", "");
 
                             // For "itemview.asp?itemSeq=1006&ID=26191" this leaves "1006&26191":
-                            // 1006 becomes ItemType and 26191 becomes ItemID. A non-numeric part
-                            // throws and ends the whole loop through the outer catch.
+                            // 1006 becomes ItemType and 26191 becomes ItemID. A link in another
+                            // form skips its row only.
                             string itemSeqUrl = itemUrlNode.GetAttributeValue("href", "").Replace("itemview.asp?itemSeq=", "").Replace("ID=","");
-                            itemInfo.ItemType = (GlobalRagInfo.ITEM_TYPE)System.Convert.ToInt32(itemSeqUrl.Split('&')[0]);
-                            itemInfo.ItemID = System.Convert.ToInt32(itemSeqUrl.Split('&')[1]);                            
+                            try
+                            {
+                                itemInfo.ItemType = (GlobalRagInfo.ITEM_TYPE)System.Convert.ToInt32(itemSeqUrl.Split('&')[0]);
+                                itemInfo.ItemID = System.Convert.ToInt32(itemSeqUrl.Split('&')[1]);
+                            }
+                            catch(Exception ex)
+                            {
+                                continue;
+                            }
 
                             itemList.Add(itemInfo);
                         }

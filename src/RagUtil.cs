@@ -69,9 +69,16 @@ namespace RagDoram
         {
             SYSTEM_INFO si = new SYSTEM_INFO();
             GetNativeSystemInfo(ref si);
-            // The raw native architecture code is cast straight to the reflection enum, so the
-            // check only holds where the two numberings agree.
-            ProcessorArchitecture myArch = (ProcessorArchitecture)si.wProcessorArchitecture;
+            // The native codes (0 x86, 5 ARM, 6 IA64, 9 x64) differ from the reflection enum's
+            // numbering, so each is mapped by name; any other code gives None.
+            ProcessorArchitecture myArch = ProcessorArchitecture.None;
+            switch (si.wProcessorArchitecture)
+            {
+                case 0: myArch = ProcessorArchitecture.X86; break;
+                case 5: myArch = ProcessorArchitecture.Arm; break;
+                case 6: myArch = ProcessorArchitecture.IA64; break;
+                case 9: myArch = ProcessorArchitecture.Amd64; break;
+            }
             return myArch;
         }       
     }

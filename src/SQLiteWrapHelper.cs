@@ -57,15 +57,17 @@ namespace RagDoram
                 {
                     this.DatabaseFilePath = dbFilePath;
                 }
+                // The connection follows the chosen file, so the table below is made in it.
+                this.DatabaseConnection = new SQLiteConnection(ConnectionPrefixString + this.DatabaseFilePath);
                 // The folder is created before the file because SQLiteConnection.CreateFile does
                 // not create missing directories.
-                if ((String.IsNullOrEmpty(this.DatabaseFilePath) == false) && (File.Exists(dbFilePath) == false))
+                if ((String.IsNullOrEmpty(this.DatabaseFilePath) == false) && (File.Exists(this.DatabaseFilePath) == false))
                 {
                     if (Directory.Exists(Path.GetDirectoryName(this.DatabaseFilePath)) == false)
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(this.DatabaseFilePath));
                     }
-                    SQLiteConnection.CreateFile(dbFilePath);
+                    SQLiteConnection.CreateFile(this.DatabaseFilePath);
                 }
                 // Only the iteminfo table is created here. The status-point and job-level tables
                 // exist only after their own Create methods are called.
@@ -219,12 +221,12 @@ namespace RagDoram
                 cmd.Parameters.AddWithValue("@MaxLevelBoundary", info.MaxLevelBoundary);
                 cmd.Parameters.AddWithValue("@StatusPoint", info.StatusPoint);
                 // A failed insert, such as a duplicate MinLevelBoundary, is caught here, and the
-                // method still returns true.
+                // method returns false.
                 cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-                
+                bSuccess = false;
             }
 
             if (this.DatabaseConnection.State == ConnectionState.Open)
@@ -249,12 +251,12 @@ namespace RagDoram
                 cmd.Parameters.AddWithValue("@MaxStatusBoundary", info.MaxStatusBoundary);
                 cmd.Parameters.AddWithValue("@StatusPointWeight", info.StatusPointWeight);
                 // A failed insert, such as a duplicate MinStatusBoundary, is caught here, and the
-                // method still returns true.
+                // method returns false.
                 cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
-
+                bSuccess = false;
             }
 
             if (this.DatabaseConnection.State == ConnectionState.Open)

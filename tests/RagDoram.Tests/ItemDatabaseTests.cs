@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using Xunit;
 using static GlobalRagInfo;
 
@@ -70,6 +71,22 @@ namespace RagDoram.Tests
 
             Assert.False(db.InsertItem(cards[0]));
             Assert.Equal(6, db.SelectAllItemCount(ITEM_TYPE.ALL));
+        }
+
+        /// <summary>
+        /// The sync page stops its worker with Abort, also from the completion handler of a run
+        /// that has already ended; Thread.Abort throws on .NET 10, so any abort shows here.
+        /// </summary>
+        [Fact]
+        public void StoppingAnEndedSyncAbortsNoThread()
+        {
+            AbortableBackgroundWorker worker = new AbortableBackgroundWorker();
+            ManualResetEventSlim ended = new ManualResetEventSlim();
+            worker.RunWorkerCompleted += (sender, e) => ended.Set();
+            worker.RunWorkerAsync();
+
+            Assert.True(ended.Wait(10000));
+            worker.Abort();
         }
 
         // SelectItemByPaging maps its rows into DBItemInfo through a JSON round-trip, which
