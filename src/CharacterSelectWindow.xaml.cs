@@ -91,12 +91,14 @@ namespace RagDoram
             if (this.isDraging)
             {
                 System.Windows.Point newPoint = PointToScreen(e.GetPosition(this));
-                this.Left = this.Left + (newPoint.X - anchorPoint.X);
-                this.Top = this.Top + (newPoint.Y - anchorPoint.Y);
+                // The screen points are in device pixels; Left and Top are device-independent.
+                Vector move = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(newPoint - anchorPoint);
+                this.Left = this.Left + move.X;
+                this.Top = this.Top + move.Y;
 
                 // The anchor is reset after each move so each event adds only its own delta. For
                 // example, with an anchor at (100,100) and the cursor at (105,98), the window
-                // moves by (+5,-2).
+                // moves by (+5,-2) at 100 percent scaling.
                 anchorPoint = newPoint;
             }
         }
@@ -114,8 +116,8 @@ namespace RagDoram
         #endregion
 
         /// <summary>
-        /// The window is hidden rather than closed, so Window_Closing does not run and classInfo is
-        /// not filled.
+        /// DialogResult false closes the dialog; Window_Closing sees it and leaves classInfo
+        /// unfilled.
         /// </summary>
         private void buttonClose_Click(object sender, RoutedEventArgs e)
         {
@@ -189,14 +191,19 @@ namespace RagDoram
         }
 
         /// <summary>
-        /// Closing always reports DialogResult true and copies the selection from the page in the
-        /// selected tab. Closing by Escape also lands here. The tab index must match the TabItem
+        /// Unless the close button has set DialogResult false, closing reports DialogResult true
+        /// and copies the selection from the page in the selected tab. Closing by Escape also
+        /// lands here. The tab index must match the TabItem
         /// order in the XAML: 0 = "3", 1 = "T2", 2 = "2", 3 = "1", 4 = "0".
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             try
             {
+                if (this.DialogResult == false)
+                {
+                    return;
+                }
                 // The selection is read after DialogResult is set. If a page's classInfo is null,
                 // setting isMan throws, the empty catch swallows it, and classInfo stays null.
                 this.DialogResult = true;

@@ -32,12 +32,11 @@ namespace RagDoram
         }
 
         /// <summary>
-        /// Hiding skips Closing. DialogResult false marks the popup as dismissed.
+        /// Closes the popup, shown modally or not; ShowDialog then returns false.
         /// </summary>
         private void buttonClose_Click(object sender, RoutedEventArgs e)
         {
-            this.DialogResult = false;
-            this.Visibility = Visibility.Hidden;
+            this.Close();
         }
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -54,8 +53,10 @@ namespace RagDoram
             if (this.isDraging)
             {
                 System.Windows.Point newPoint = PointToScreen(e.GetPosition(this));
-                this.Left = this.Left + (newPoint.X - anchorPoint.X);
-                this.Top = this.Top + (newPoint.Y - anchorPoint.Y);
+                // The screen points are in device pixels; Left and Top are device-independent.
+                Vector move = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(newPoint - anchorPoint);
+                this.Left = this.Left + move.X;
+                this.Top = this.Top + move.Y;
 
                 anchorPoint = newPoint;
             }

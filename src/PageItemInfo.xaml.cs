@@ -113,33 +113,35 @@ namespace RagDoram
         {
             try
             {
-                // All database and control work is queued back onto the grid's dispatcher, because
-                // the controls can only be touched from the UI thread.
+                // The database is read here on the worker thread; only the control work is queued
+                // back onto the grid's dispatcher, because the controls can only be touched from
+                // the UI thread.
+                dataTotalCount = db.SelectItemCount(currSearchKeyword);
+
+                // Rounds up to whole pages: 30 items make 3 pages and 31 items make 4. Zero
+                // items make 0 pages.
+                if (dataTotalCount % RESULT_PAGE_SIZE == 0)
+                {
+                    searchTotalPage = dataTotalCount / RESULT_PAGE_SIZE;
+                }
+                else
+                {
+                    searchTotalPage = dataTotalCount / RESULT_PAGE_SIZE + 1;
+                }
+
+                // A new search always starts again at page 1 and at the first block of page
+                // buttons.
+                currPageNum = 1;
+                currPageStartIndex = 1;
+
+                List<DBItemInfo> list = new List<DBItemInfo>();
+                // The offset is 0-based. Page 3 gives offset 20 with limit 10, which is items
+                // 21 to 30.
+                list = db.SelectItemByPaging(currSearchKeyword, (currPageNum - 1) * RESULT_PAGE_SIZE, RESULT_PAGE_SIZE);
+
                 dataGridItemList.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)(() =>
                 {
-                    dataTotalCount = db.SelectItemCount(currSearchKeyword);
-
-                    // Rounds up to whole pages: 30 items make 3 pages and 31 items make 4. Zero
-                    // items make 0 pages.
-                    if (dataTotalCount % RESULT_PAGE_SIZE == 0)
-                    {
-                        searchTotalPage = dataTotalCount / RESULT_PAGE_SIZE;
-                    }
-                    else
-                    {
-                        searchTotalPage = dataTotalCount / RESULT_PAGE_SIZE + 1;
-                    }
-
-                    // A new search always starts again at page 1 and at the first block of page
-                    // buttons.
-                    currPageNum = 1;
-                    currPageStartIndex = 1;
-
-                    List<DBItemInfo> list = new List<DBItemInfo>();
-                    // The offset is 0-based. Page 3 gives offset 20 with limit 10, which is items
-                    // 21 to 30.
-                    list = db.SelectItemByPaging(currSearchKeyword, (currPageNum - 1) * RESULT_PAGE_SIZE, RESULT_PAGE_SIZE);
-
+                    // The pictures are made here, on the UI thread that shows them.
                     LoadImages(ref list);
 
                     dataGridItemList.ItemsSource = list;
@@ -190,7 +192,15 @@ namespace RagDoram
                     }
                     else
                     {
-                        item.ItemImage = new BitmapImage(new Uri(imageSource));
+                        // An unreadable picture leaves this item without one; the rest still load.
+                        try
+                        {
+                            item.ItemImage = new BitmapImage(new Uri(imageSource));
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
                     }
 
                     // ItemDetail은 HTML로 우선 로드하고 DATAGRID 뿌릴 때만 HTML 제거하기로 함...

@@ -86,8 +86,8 @@ namespace RagDoram
 
         /// <summary>
         /// Walks every list page of one category, then fetches each listed item's detail page,
-        /// stores it in the database and saves its picture. Any exception ends the category
-        /// silently, so items already inserted stay and the rest are skipped.
+        /// stores it in the database and saves its picture. A failed item is skipped alone; a
+        /// failed list page ends the category silently, so items already inserted stay.
         /// </summary>
         public void SaveItemInfo(string strMainUrl)
         {
@@ -103,7 +103,7 @@ namespace RagDoram
                 int nPage = 1;
 
                 // The loop has no upper page limit; it ends only when a list page parses to null
-                // or an empty list, or when an exception leaves the whole method.
+                // or an empty list, or when reading a list page throws.
                 while (true) {
                     // 해당 타입의 페이지별 정보 파싱
                     htmlHelper.SetHtmlInfo(strMainUrl + nPage.ToString(), HttpRequestType.HTTP_REQUEST_TYPE_GET, System.Text.Encoding.GetEncoding("UTF-8"));
@@ -115,20 +115,24 @@ namespace RagDoram
 
                     // 아이템 정보 파싱 결과 리스트 저장 설정 
                     foreach (DBItemInfo info in itemList) {
-                        // 해당 아이템에 대한 개별 페이지 주소에 대한 html 파싱
-                        htmlHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemview.asp?itemSeq=" + Convert.ToInt32(info.ItemType) + "&ID=" + info.ItemID, HttpRequestType.HTTP_REQUEST_TYPE_GET, System.Text.Encoding.GetEncoding("UTF-8"));
-                        // This overwrites strHtml from the list page; the list has already been
-                        // parsed into itemList, so the loop does not need the list HTML again.
-                        strHtml = htmlHelper.ReadHtml();
-                        // The detail parse is given the list entry as well, so the stored record
-                        // is built from both the list row and the detail page.
-                        itemInfo = parser.ParseItemInfoPage(strHtml, info);
+                        // A failed item is skipped on its own; the rest of the category goes on.
+                        try {
+                            // 해당 아이템에 대한 개별 페이지 주소에 대한 html 파싱
+                            htmlHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemview.asp?itemSeq=" + Convert.ToInt32(info.ItemType) + "&ID=" + info.ItemID, HttpRequestType.HTTP_REQUEST_TYPE_GET, System.Text.Encoding.GetEncoding("UTF-8"));
+                            // This overwrites strHtml from the list page; the list has already been
+                            // parsed into itemList, so the loop does not need the list HTML again.
+                            strHtml = htmlHelper.ReadHtml();
+                            // The detail parse is given the list entry as well, so the stored record
+                            // is built from both the list row and the detail page.
+                            itemInfo = parser.ParseItemInfoPage(strHtml, info);
 
-                        // DB에 저장
-                        db.InsertItem(itemInfo);
+                            // DB에 저장
+                            db.InsertItem(itemInfo);
 
-                        // 이미지 저장
-                        doram.SaveImage(itemInfo.ItemImageUrl, Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "_data\\image", Convert.ToInt32(itemInfo.ItemType).ToString()) + "\\" + itemInfo.ItemID + ".png", ImageFormat.Png);
+                            // 이미지 저장
+                            doram.SaveImage(itemInfo.ItemImageUrl, Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "_data\\image", Convert.ToInt32(itemInfo.ItemType).ToString()) + "\\" + itemInfo.ItemID + ".png", ImageFormat.Png);
+                        } catch (Exception e) {
+                        }
 
                         // 요청 대기 시간만큼 대기
                         Thread.Sleep(this.webRequestTimeInterval);

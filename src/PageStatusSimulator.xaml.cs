@@ -819,9 +819,9 @@ namespace RagDoram
         }
 
         /// <summary>
-        /// Resets the page for a class: every attribute back to 1, the base level to the class
-        /// minimum, and the status points to the class start value plus all level gains from level
-        /// 1 up to that minimum.
+        /// Resets the page for a class: every attribute back to 1 with its cost cleared, the base
+        /// level to the class minimum, and the status points to the class start value plus all
+        /// level gains from level 1 up to that minimum.
         /// </summary>
         private void SetAllData(GlobalRagInfo.RagClassInformation classInfo)
         {
@@ -836,6 +836,14 @@ namespace RagDoram
                     textBlock_Dex.Text = "1";
                     textBlock_Int.Text = "1";
                     textBlock_Luk.Text = "1";
+                    // The costs shown beside the attributes belonged to the old values, so they
+                    // are cleared as on a fresh page until an attribute changes.
+                    textBlock_StrWeight.Text = "";
+                    textBlock_AgiWeight.Text = "";
+                    textBlock_VitWeight.Text = "";
+                    textBlock_DexWeight.Text = "";
+                    textBlock_IntWeight.Text = "";
+                    textBlock_LukWeight.Text = "";
 
                     //기본 레벨
                     textBlock_BaseLv.Text = classInfo.MinLevelBoundary.ToString();

@@ -58,8 +58,10 @@ namespace RagDoram
             {
                 Point current = this.PointToScreen(e.GetPosition(this));
 
-                this.Left = this.Left + current.X - this.anchorPoint.X;
-                this.Top = this.Top + current.Y - this.anchorPoint.Y;
+                // The screen points are in device pixels; Left and Top are device-independent.
+                Vector move = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(current - this.anchorPoint);
+                this.Left = this.Left + move.X;
+                this.Top = this.Top + move.Y;
 
                 // The anchor is reset on every move, so each step adds only the movement since the
                 // previous event.
@@ -94,10 +96,9 @@ namespace RagDoram
         {
             try
             {
-                // Setting DialogResult is only allowed on a window shown with ShowDialog, and
-                // there it also closes the dialog.
-                this.DialogResult = false;
-                this.Visibility = Visibility.Hidden;
+                // Close works whether the window was shown with Show or ShowDialog; ShowDialog
+                // then returns false.
+                this.Close();
 
             }
             catch (Exception)
@@ -109,8 +110,7 @@ namespace RagDoram
         {
             try
             {
-                // Escape closes the window outright, while the close button goes through
-                // DialogResult.
+                // Escape closes the window outright, as the close button does.
                 if (e.Key == Key.Escape)
                 {
                     this.Close();
