@@ -403,7 +403,8 @@ namespace RagDoram
         {
             try
             {
-                DBItemInfo itemInfo = dataGridItemList.SelectedItem as DBItemInfo;
+                // The clicked button's own row, whether or not the grid has it selected.
+                DBItemInfo itemInfo = (sender as Button).DataContext as DBItemInfo;
 
                 // Detail text is stripped of HTML before the detail window receives the item.
                 itemInfo.ItemDetail = GlobalRagInfo.StripHTML(itemInfo.ItemDetail);

@@ -170,6 +170,10 @@ namespace RagDoram
                     return;
                 }
 
+                // From here until the page is shown, a second search and the page buttons wait;
+                // every way out below sets the flag back.
+                bIsSearchFinished = false;
+
                 if (currSearchInfo.SearchOpType == GlobalRagInfo.SearchType.REAL_TIME_SEARCH)
                 {
                     var result = 0;
@@ -184,6 +188,7 @@ namespace RagDoram
                     // search.
                     if (result == 0)
                     {
+                        bIsSearchFinished = true;
                         WindowErrorMessage windowMessage = new WindowErrorMessage();
                         windowMessage.ErrorMessage = "검색 결과 값이 너무 많습니다." + Environment.NewLine + "검색 범위를 줄여 주세요.";
                         windowMessage.SetImaeg("/image/icon/notification.png");
@@ -280,7 +285,7 @@ namespace RagDoram
             }
             catch (Exception ex)
             {
-
+                bIsSearchFinished = true;
             }
         }
 
@@ -397,6 +402,12 @@ namespace RagDoram
         {
             try
             {
+                // The lists are refilled on a worker thread while a search runs.
+                if (!bIsSearchFinished)
+                {
+                    return;
+                }
+
                 // Tag is the 1-based page number set in CreatePageButtons.
                 currPageNum = (int)(sender as Button).Tag;
 
@@ -596,7 +607,8 @@ namespace RagDoram
             try
             {
 				RagItemInfo selectItem;
-                selectItem = dataGridItemList.SelectedItem as RagItemInfo;
+                // The clicked button's own row, whether or not the grid has it selected.
+                selectItem = (sender as Button).DataContext as RagItemInfo;
 
                 // The item id is the last URL segment without ".png". For example, ".../1234.png"
                 // gives "1234".
@@ -724,7 +736,7 @@ namespace RagDoram
                 return;
             }
 
-            // An empty result, including a fetch whose exception was caught in DoWork, counts as a
+            // An empty result, as SearchAllItem gives when its first request fails, counts as a
             // failed refresh.
             if (AllSearch_list.Count == 0)
             {

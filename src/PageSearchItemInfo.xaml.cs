@@ -351,7 +351,8 @@ namespace RagDoram
         {
             try
             {
-                RagItemInfo dataInfo = dataGridItemList.SelectedItem as RagItemInfo;
+                // The clicked button's own row, whether or not the grid has it selected.
+                RagItemInfo dataInfo = (sender as Button).DataContext as RagItemInfo;
 
                 // The item id is the last path segment of the image URL with ".png" removed. For
                 // example, ".../1234.png" gives "1234".

@@ -359,7 +359,8 @@ namespace RagDoram
         {
             try
             {
-                RagItemInfo currSelectItem = dataGridItemList.SelectedItem as RagItemInfo;
+                // The clicked button's own row, whether or not the grid has it selected.
+                RagItemInfo currSelectItem = (sender as Button).DataContext as RagItemInfo;
 
                 // The item ID is the last segment of the image URL without ".png", so
                 // ".../501.png" gives "501".
