@@ -86,11 +86,9 @@ namespace RagDoram
                 if (String.IsNullOrEmpty(this.DatabaseFilePath) == false)
                 {
                     string connectionString = ConnectionPrefixString + this.DatabaseFilePath;
-                    // The connection object is built before CreateDatabase runs, because
-                    // CreateItemInfoTable opens this connection.
-                    this.DatabaseConnection = new SQLiteConnection(ConnectionPrefixString + this.DatabaseFilePath);
-                    // Connecting also creates the file and the iteminfo table when they are
-                    // missing. That makes a first run against an empty folder work.
+                    // CreateDatabase builds the connection for this file. Connecting also creates
+                    // the file and the iteminfo table when they are missing. That makes a first
+                    // run against an empty folder work.
                     this.CreateDatabase(this.DatabaseFilePath);
                 }
                 else
