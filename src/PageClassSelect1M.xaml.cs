@@ -11,7 +11,7 @@ using static GlobalRagInfo;
 namespace RagDoram
 {
     /// <summary>
-    /// Логика взаимодействия для PageClassSelect1M.xaml
+    /// Interaction logic for PageClassSelect1M.xaml
     /// </summary>
     public partial class PageClassSelect1M : Page
     {

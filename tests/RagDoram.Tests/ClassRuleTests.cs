@@ -52,7 +52,7 @@ namespace RagDoram.Tests
         [InlineData("PageClassSelect0W.xaml", 1, "DIMENTION_0")]
         [InlineData("PageClassSelect1M.xaml", 10, "DIMENTION_1")]
         [InlineData("PageClassSelect1W.xaml", 10, "DIMENTION_1")]
-        [InlineData("PageClassSelect2m.xaml", 14, "DIMENTION_2")]
+        [InlineData("PageClassSelect2M.xaml", 14, "DIMENTION_2")]
         [InlineData("PageClassSelect2W.xaml", 14, "DIMENTION_2")]
         [InlineData("PageClassSelectT2M.xaml", 12, "DIMENTION_T2")]
         [InlineData("PageClassSelectT2W.xaml", 12, "DIMENTION_T2")]

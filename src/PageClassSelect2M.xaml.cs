@@ -6,7 +6,7 @@ using System.Windows.Controls;
 namespace RagDoram
 {
     /// <summary>
-    /// Interaction logic for PageClassSelect2m.xaml
+    /// Interaction logic for PageClassSelect2M.xaml
     /// </summary>
     public partial class PageClassSelect2M : Page
     {
