@@ -35,7 +35,7 @@ namespace RagDoram
             {
                 // The cast assumes only Buttons raise this handler; any other sender throws here
                 // and the catch below absorbs it silently.
-                Button selectedClass = (Button)sender;
+                Button btn = (Button)sender;
                 // Seeded with the novice value, but every path through the chain below assigns
                 // classEnum, so this initial value is never what gets stored.
                 GlobalRagInfo.CLASS_INFO classEnum = GlobalRagInfo.CLASS_INFO.CLASS_0_NOVICE;
@@ -43,239 +43,239 @@ namespace RagDoram
                 // Tag is compared with object.Equals, so a Tag that is not the same string type
                 // and content as the enum's string value never matches; if Tag is null, this call
                 // throws and no class is stored.
-                if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_0_NOVICE)))
+                if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_0_NOVICE)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_0_NOVICE;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_ACOLYTE)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_ACOLYTE)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_ACOLYTE;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_ARCHER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_ARCHER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_ARCHER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_GUNSLINGER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_GUNSLINGER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_GUNSLINGER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_MAGICIAN)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_MAGICIAN)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_MAGICIAN;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_MERCHANT)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_MERCHANT)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_MERCHANT;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_NINJA)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_NINJA)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_NINJA;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_SWORDMAN)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_SWORDMAN)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_SWORDMAN;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_TAEKWON_KID)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_TAEKWON_KID)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_TAEKWON_KID;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_THIEF)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_THIEF)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_THIEF;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ALCHEMIST)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ALCHEMIST)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_ALCHEMIST;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ASSASSIN)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ASSASSIN)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_ASSASSIN;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_BARD)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_BARD)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_BARD;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_BLACK_SMITH)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_BLACK_SMITH)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_BLACK_SMITH;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_CRUSADER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_CRUSADER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_CRUSADER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_DANCER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_DANCER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_DANCER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_HUNTER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_HUNTER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_HUNTER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_KNIGHT)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_KNIGHT)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_KNIGHT;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_MONK)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_MONK)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_MONK;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_PRIEST)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_PRIEST)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_PRIEST;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ROGUE)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_ROGUE)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_ROGUE;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_SAGE)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_SAGE)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_SAGE;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_SOUL_LINKER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_SOUL_LINKER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_SOUL_LINKER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_SUPER_NOVICE)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_1_SUPER_NOVICE)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_1_SUPER_NOVICE;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_TAEKWON_MASTER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_TAEKWON_MASTER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_TAEKWON_MASTER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_WIZARD)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_2_WIZARD)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_2_WIZARD;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_ARCH_BISHOP)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_ARCH_BISHOP)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_ARCH_BISHOP;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_GENETICIST)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_GENETICIST)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_GENETICIST;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_GUILLOTINE_CROSS)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_GUILLOTINE_CROSS)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_GUILLOTINE_CROSS;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_KAGEROU)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_KAGEROU)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_KAGEROU;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_MAESTRO)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_MAESTRO)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_MAESTRO;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_MECHANIC)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_MECHANIC)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_MECHANIC;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_OBORO)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_OBORO)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_OBORO;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_RANGER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_RANGER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_RANGER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_REVEL)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_REVEL)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_REVEL;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_ROYAL_GUARD)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_ROYAL_GUARD)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_ROYAL_GUARD;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_RUNE_KNIGHT)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_RUNE_KNIGHT)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_RUNE_KNIGHT;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SHADOW_CHASER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SHADOW_CHASER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SHADOW_CHASER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SORCERER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SORCERER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SORCERER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SOUL_REAPER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SOUL_REAPER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SOUL_REAPER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_STAR_GLADIATOR)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_STAR_GLADIATOR)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_STAR_GLADIATOR;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SUMMONER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SUMMONER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SUMMONER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SUPER_NOVICE_EX)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SUPER_NOVICE_EX)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SUPER_NOVICE_EX;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SURA)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_SURA)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_SURA;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_ASSASSIN_CROSS)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_ASSASSIN_CROSS)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_ASSASSIN_CROSS;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CHAMPION)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CHAMPION)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_CHAMPION;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CREATOR)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CREATOR)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_CREATOR;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CROWN)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_CROWN)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_CROWN;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_GYPSY)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_GYPSY)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_GYPSY;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_PRIEST)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_PRIEST)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_PRIEST;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_WIZARD)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_WIZARD)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_HIGH_WIZARD;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_LORD_KNIGHT)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_LORD_KNIGHT)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_LORD_KNIGHT;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_PALADIN)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_PALADIN)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_PALADIN;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_PROFESSOR)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_PROFESSOR)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_PROFESSOR;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_SNIPER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_SNIPER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_SNIPER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_STALKER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_STALKER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_STALKER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_WHITE_SMITH)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_T2_WHITE_SMITH)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_T2_WHITE_SMITH;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_WANDERER)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_WANDERER)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_WANDERER;
                 }
-                else if (selectedClass.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_WARLOCK)))
+                else if (btn.Tag.Equals(GlobalRagInfo.StringEnum.GetStringValue(GlobalRagInfo.CLASS_INFO.CLASS_WARLOCK)))
                 {
                     classEnum = GlobalRagInfo.CLASS_INFO.CLASS_WARLOCK;
                 }

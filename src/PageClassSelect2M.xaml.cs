@@ -29,260 +29,260 @@ namespace RagDoram
             {
                 // Only Buttons are wired to this handler in the XAML, so the cast is expected to
                 // succeed.
-                Button btnTag = sender as Button;
+                Button btn = sender as Button;
                 // This starting value is always overwritten, because every branch below, including
-                // the final else, assigns classTag.
-                var classTag = CLASS_INFO.CLASS_0_NOVICE;
+                // the final else, assigns classType.
+                var classType = CLASS_INFO.CLASS_0_NOVICE;
 
                 // Tag is set as a string in the XAML, so Equals compares it by value with each
                 // class's string value. A button's Tag text must match its class's GetStringValue
                 // exactly, including case and spacing (for example "권성" or
                 // "소울링커"). The first matching branch wins, so if two classes shared a string
                 // value, the earlier one would be chosen.
-                if (btnTag.Tag.Equals(CLASS_INFO.CLASS_0_NOVICE.GetStringValue()))
+                if (btn.Tag.Equals(CLASS_INFO.CLASS_0_NOVICE.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_0_NOVICE;
+                    classType = CLASS_INFO.CLASS_0_NOVICE;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_ACOLYTE.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_ACOLYTE.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_ACOLYTE;
+                    classType = CLASS_INFO.CLASS_1_ACOLYTE;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_ARCHER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_ARCHER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_ARCHER;
+                    classType = CLASS_INFO.CLASS_1_ARCHER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_GUNSLINGER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_GUNSLINGER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_GUNSLINGER;
+                    classType = CLASS_INFO.CLASS_1_GUNSLINGER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_MAGICIAN.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_MAGICIAN.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_MAGICIAN;
+                    classType = CLASS_INFO.CLASS_1_MAGICIAN;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_MERCHANT.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_MERCHANT.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_MERCHANT;
+                    classType = CLASS_INFO.CLASS_1_MERCHANT;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_NINJA.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_NINJA.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_NINJA;
+                    classType = CLASS_INFO.CLASS_1_NINJA;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_SWORDMAN.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_SWORDMAN.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_SWORDMAN;
+                    classType = CLASS_INFO.CLASS_1_SWORDMAN;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_TAEKWON_KID.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_TAEKWON_KID.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_TAEKWON_KID;
+                    classType = CLASS_INFO.CLASS_1_TAEKWON_KID;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_THIEF.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_THIEF.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_THIEF;
+                    classType = CLASS_INFO.CLASS_1_THIEF;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_ALCHEMIST.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_ALCHEMIST.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_ALCHEMIST;
+                    classType = CLASS_INFO.CLASS_2_ALCHEMIST;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_ASSASSIN.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_ASSASSIN.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_ASSASSIN;
+                    classType = CLASS_INFO.CLASS_2_ASSASSIN;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_BARD.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_BARD.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_BARD;
+                    classType = CLASS_INFO.CLASS_2_BARD;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_BLACK_SMITH.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_BLACK_SMITH.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_BLACK_SMITH;
+                    classType = CLASS_INFO.CLASS_2_BLACK_SMITH;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_CRUSADER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_CRUSADER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_CRUSADER;
+                    classType = CLASS_INFO.CLASS_2_CRUSADER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_DANCER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_DANCER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_DANCER;
+                    classType = CLASS_INFO.CLASS_2_DANCER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_HUNTER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_HUNTER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_HUNTER;
+                    classType = CLASS_INFO.CLASS_2_HUNTER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_KNIGHT.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_KNIGHT.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_KNIGHT;
+                    classType = CLASS_INFO.CLASS_2_KNIGHT;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_MONK.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_MONK.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_MONK;
+                    classType = CLASS_INFO.CLASS_2_MONK;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_PRIEST.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_PRIEST.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_PRIEST;
+                    classType = CLASS_INFO.CLASS_2_PRIEST;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_ROGUE.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_ROGUE.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_ROGUE;
+                    classType = CLASS_INFO.CLASS_2_ROGUE;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_SAGE.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_SAGE.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_SAGE;
+                    classType = CLASS_INFO.CLASS_2_SAGE;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_SOUL_LINKER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_SOUL_LINKER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_SOUL_LINKER;
+                    classType = CLASS_INFO.CLASS_2_SOUL_LINKER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_1_SUPER_NOVICE.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_1_SUPER_NOVICE.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_1_SUPER_NOVICE;
+                    classType = CLASS_INFO.CLASS_1_SUPER_NOVICE;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_TAEKWON_MASTER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_TAEKWON_MASTER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_TAEKWON_MASTER;
+                    classType = CLASS_INFO.CLASS_2_TAEKWON_MASTER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_2_WIZARD.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_2_WIZARD.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_2_WIZARD;
+                    classType = CLASS_INFO.CLASS_2_WIZARD;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_ARCH_BISHOP.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_ARCH_BISHOP.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_ARCH_BISHOP;
+                    classType = CLASS_INFO.CLASS_ARCH_BISHOP;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_GENETICIST.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_GENETICIST.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_GENETICIST;
+                    classType = CLASS_INFO.CLASS_GENETICIST;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_GUILLOTINE_CROSS.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_GUILLOTINE_CROSS.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_GUILLOTINE_CROSS;
+                    classType = CLASS_INFO.CLASS_GUILLOTINE_CROSS;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_KAGEROU.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_KAGEROU.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_KAGEROU;
+                    classType = CLASS_INFO.CLASS_KAGEROU;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_MAESTRO.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_MAESTRO.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_MAESTRO;
+                    classType = CLASS_INFO.CLASS_MAESTRO;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_MECHANIC.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_MECHANIC.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_MECHANIC;
+                    classType = CLASS_INFO.CLASS_MECHANIC;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_OBORO.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_OBORO.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_OBORO;
+                    classType = CLASS_INFO.CLASS_OBORO;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_RANGER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_RANGER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_RANGER;
+                    classType = CLASS_INFO.CLASS_RANGER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_REVEL.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_REVEL.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_REVEL;
+                    classType = CLASS_INFO.CLASS_REVEL;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_ROYAL_GUARD.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_ROYAL_GUARD.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_ROYAL_GUARD;
+                    classType = CLASS_INFO.CLASS_ROYAL_GUARD;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_RUNE_KNIGHT.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_RUNE_KNIGHT.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_RUNE_KNIGHT;
+                    classType = CLASS_INFO.CLASS_RUNE_KNIGHT;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SHADOW_CHASER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SHADOW_CHASER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SHADOW_CHASER;
+                    classType = CLASS_INFO.CLASS_SHADOW_CHASER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SORCERER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SORCERER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SORCERER;
+                    classType = CLASS_INFO.CLASS_SORCERER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SOUL_REAPER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SOUL_REAPER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SOUL_REAPER;
+                    classType = CLASS_INFO.CLASS_SOUL_REAPER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_STAR_GLADIATOR.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_STAR_GLADIATOR.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_STAR_GLADIATOR;
+                    classType = CLASS_INFO.CLASS_STAR_GLADIATOR;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SUMMONER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SUMMONER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SUMMONER;
+                    classType = CLASS_INFO.CLASS_SUMMONER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SUPER_NOVICE_EX.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SUPER_NOVICE_EX.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SUPER_NOVICE_EX;
+                    classType = CLASS_INFO.CLASS_SUPER_NOVICE_EX;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_SURA.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_SURA.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_SURA;
+                    classType = CLASS_INFO.CLASS_SURA;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_ASSASSIN_CROSS.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_ASSASSIN_CROSS.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_ASSASSIN_CROSS;
+                    classType = CLASS_INFO.CLASS_T2_ASSASSIN_CROSS;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_CHAMPION.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_CHAMPION.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_CHAMPION;
+                    classType = CLASS_INFO.CLASS_T2_CHAMPION;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_CREATOR.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_CREATOR.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_CREATOR;
+                    classType = CLASS_INFO.CLASS_T2_CREATOR;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_CROWN.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_CROWN.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_CROWN;
+                    classType = CLASS_INFO.CLASS_T2_CROWN;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_GYPSY.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_GYPSY.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_GYPSY;
+                    classType = CLASS_INFO.CLASS_T2_GYPSY;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_HIGH_PRIEST.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_HIGH_PRIEST.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_HIGH_PRIEST;
+                    classType = CLASS_INFO.CLASS_T2_HIGH_PRIEST;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_HIGH_WIZARD.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_HIGH_WIZARD.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_HIGH_WIZARD;
+                    classType = CLASS_INFO.CLASS_T2_HIGH_WIZARD;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_LORD_KNIGHT.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_LORD_KNIGHT.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_LORD_KNIGHT;
+                    classType = CLASS_INFO.CLASS_T2_LORD_KNIGHT;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_PALADIN.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_PALADIN.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_PALADIN;
+                    classType = CLASS_INFO.CLASS_T2_PALADIN;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_PROFESSOR.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_PROFESSOR.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_PROFESSOR;
+                    classType = CLASS_INFO.CLASS_T2_PROFESSOR;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_SNIPER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_SNIPER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_SNIPER;
+                    classType = CLASS_INFO.CLASS_T2_SNIPER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_STALKER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_STALKER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_STALKER;
+                    classType = CLASS_INFO.CLASS_T2_STALKER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_T2_WHITE_SMITH.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_T2_WHITE_SMITH.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_T2_WHITE_SMITH;
+                    classType = CLASS_INFO.CLASS_T2_WHITE_SMITH;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_WANDERER.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_WANDERER.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_WANDERER;
+                    classType = CLASS_INFO.CLASS_WANDERER;
                 }
-                else if (btnTag.Tag.Equals(CLASS_INFO.CLASS_WARLOCK.GetStringValue()))
+                else if (btn.Tag.Equals(CLASS_INFO.CLASS_WARLOCK.GetStringValue()))
                 {
-                    classTag = CLASS_INFO.CLASS_WARLOCK;
+                    classType = CLASS_INFO.CLASS_WARLOCK;
                 }
                 else
                 {
-                    classTag = CLASS_INFO.CLASS_SUMMONER;
+                    classType = CLASS_INFO.CLASS_SUMMONER;
                 }
                 // classInfo is replaced on every click and filled before the window closes. The
                 // caller reads it only after Close, so this order must stay.
                 classInfo = new RagClassInformation();
-                classInfo.SetClassInfo(classTag);
+                classInfo.SetClassInfo(classType);
                 // Page_Loaded normally captures the window first. This is a second attempt that
                 // takes it from the clicked button, in case Loaded has not set it.
                 if (parentWindow == null)
