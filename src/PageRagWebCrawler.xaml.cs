@@ -153,7 +153,7 @@ namespace RagDoram
         public void GetAllWeaponItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemWeaponList.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemWeaponUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -162,7 +162,7 @@ namespace RagDoram
         public void GetAllDefenseItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemdefenselist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemDefenseUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -171,7 +171,7 @@ namespace RagDoram
         public void GetAllClothItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemclotheslist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemClothUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -180,7 +180,7 @@ namespace RagDoram
         public void GetAllShadowItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemshadowlist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemShadowUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -189,7 +189,7 @@ namespace RagDoram
         public void GetAllCardItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemcardlist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemCardUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -198,7 +198,7 @@ namespace RagDoram
         public void GetAllConsumeItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemspeciallist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemConsumptionUrlString);
             } catch (Exception e) {
             } finally {
             }
@@ -207,7 +207,7 @@ namespace RagDoram
         public void GetAllEtcItemInfo()
         {
             try {
-                SaveItemInfo("http://ro.gnjoy.com/guide/runemidgarts/itemeventlist.asp?ordername=Seq&ordertype=ASC&curpage=");
+                SaveItemInfo(GlobalRagInfo.ItemGeneralUrlString);
             } catch (Exception e) {
             } finally {
             }

@@ -190,7 +190,7 @@ namespace RagDoram {
                 // This loop has no page cap. It ends only on an empty or null page, or on an
                 // exception.
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemWeaponList.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemWeaponUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -225,7 +225,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemdefenselist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemDefenseUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -252,7 +252,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemclotheslist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemClothUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -279,7 +279,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemshadowlist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemShadowUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -306,7 +306,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemcardlist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemCardUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -333,7 +333,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemspeciallist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemConsumptionUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));
@@ -360,7 +360,7 @@ namespace RagDoram {
                 parsedDataList.Clear();
 
                 for(int curPage = 1; true; curPage++) {
-                    hHelper.SetHtmlInfo("http://ro.gnjoy.com/guide/runemidgarts/itemeventlist.asp?ordername=Seq&ordertype=ASC&curpage=" +
+                    hHelper.SetHtmlInfo(GlobalRagInfo.ItemGeneralUrlString +
                                         curPage.ToString(),
                                         HttpRequestType.HTTP_REQUEST_TYPE_GET,
                                         Encoding.GetEncoding("UTF-8"));

@@ -103,7 +103,7 @@ namespace RagDoram
                             {
                                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-                                using (Stream imgStream = wcImg.OpenRead("http://imgc1.gnjoy.com/games/ro1/20130212_item_deal/itemDeal/images/no-img.gif"))
+                                using (Stream imgStream = wcImg.OpenRead(GlobalRagInfo.DefaultImageUrl))
                                 using (bitmapItemImg = System.Drawing.Image.FromStream(imgStream) as Bitmap)
                                 {
                                     ragItemInfo.ItemImage = Convert(bitmapItemImg);
