@@ -191,22 +191,13 @@ public static class GlobalRagInfo
     public const string MapIdString = "mapID";
     public const string SsiString = "ssi";
 
-    /// <summary>
-    /// 0xC8 = 200 and 0x46 = 70.
-    /// </summary>
-    public const int MAX_NORMAL_BASE_LEVEL = 0xC8;
-    public const int MAX_NORMAL_JOB_LEVEL = 0x46;
+    public const int MAX_NORMAL_BASE_LEVEL = 200;
+    public const int MAX_NORMAL_JOB_LEVEL = 70;
 
-    /// <summary>
-    /// 0xC8 = 200 and 0x3C = 60.
-    /// </summary>
-    public const int MAX_EXTEND_BASE_LEVEL = 0xC8;
-    public const int MAX_EXTEND_JOB_LEVEL = 0x3C;
+    public const int MAX_EXTEND_BASE_LEVEL = 200;
+    public const int MAX_EXTEND_JOB_LEVEL = 60;
 
-    /// <summary>
-    /// 0x82 = 130, which is the same cap SetClassInfo gives the classes whose stats go up to 130.
-    /// </summary>
-    public const int MAX_STATUS_VALUE = 0x82;
+    public const int MAX_STATUS_VALUE = 130;
 
     /// <summary>
     /// Inclusive at both ends: 5.IsWithin(1, 5) is true. If minimum is greater than maximum, every
@@ -412,7 +403,7 @@ public static class GlobalRagInfo
         {
             /* default */
             this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_0;
-            this.InitialStatusPoint = 48;
+            this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
             this.MinStatusBoundary = 1;
             this.MaxStatusBoundary = 99;
             this.MinLevelBoundary = 1;
@@ -467,11 +458,11 @@ public static class GlobalRagInfo
                     // Unlike DIMENTION_EX, these classes start with 100 points and a minimum level
                     // of 99.
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_3;
-                    this.InitialStatusPoint = 100u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_TRANSCENDENCE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
-                    this.MaxStatusBoundary = 130u;
+                    this.MaxStatusBoundary = MAX_STATUS_VALUE;
                     this.MinLevelBoundary = 99u;
-                    this.MaxLevelBoundary = 200u;
+                    this.MaxLevelBoundary = MAX_NORMAL_BASE_LEVEL;
                     break;
                 /* 4thJob :: Status  min(1) max(130) */
                 /* 4thJob :: Level   min(99) max(200) */
@@ -484,11 +475,11 @@ public static class GlobalRagInfo
                     // DIMENTION_EX. SetClassDimentionInfo(DIMENTION_EX) would give these classes a
                     // minimum level of 1 instead of 99.
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_EX;
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
-                    this.MaxStatusBoundary = 130u;
+                    this.MaxStatusBoundary = MAX_STATUS_VALUE;
                     this.MinLevelBoundary = 99u;
-                    this.MaxLevelBoundary = 200u;
+                    this.MaxLevelBoundary = MAX_EXTEND_BASE_LEVEL;
                     break;
                 // CLASS_SUMMONER shares the default section. It and any id not listed get
                 // DIMENTION_EX limits with a minimum level of 1.
@@ -496,11 +487,11 @@ public static class GlobalRagInfo
                 /* defualt */
                 default:
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_EX;
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
-                    this.MaxStatusBoundary = 130u;
+                    this.MaxStatusBoundary = MAX_STATUS_VALUE;
                     this.MinLevelBoundary = 1u;
-                    this.MaxLevelBoundary = 200u;
+                    this.MaxLevelBoundary = MAX_EXTEND_BASE_LEVEL;
                     break;
                 /* 3rdJob :: Status  min(1) max(99) */
                 /* 3rdJob :: Level   min(1) max(99) */
@@ -520,7 +511,7 @@ public static class GlobalRagInfo
                     // These classes start with 100 points but keep the 99 caps, which sets them
                     // apart from DIMENTION_2.
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_T2;
-                    this.InitialStatusPoint = 100u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_TRANSCENDENCE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
@@ -544,7 +535,7 @@ public static class GlobalRagInfo
                 case CLASS_INFO.CLASS_2_TAEKWON_MASTER:
                 case CLASS_INFO.CLASS_2_SOUL_LINKER:
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_2;
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
@@ -563,7 +554,7 @@ public static class GlobalRagInfo
                 case CLASS_INFO.CLASS_1_NINJA:
                 case CLASS_INFO.CLASS_1_GUNSLINGER:
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_1;
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
@@ -573,7 +564,7 @@ public static class GlobalRagInfo
                 /* 0Job :: Level   min(1) max(99) */
                 case CLASS_INFO.CLASS_0_NOVICE:
                     this.ClassDimention = CLASS_DIMENTION_INFO.DIMENTION_0;
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
@@ -597,41 +588,37 @@ public static class GlobalRagInfo
                 case CLASS_DIMENTION_INFO.DIMENTION_0:
                 case CLASS_DIMENTION_INFO.DIMENTION_1:
                 case CLASS_DIMENTION_INFO.DIMENTION_2:
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
                     this.MaxLevelBoundary = 99u;
                     break;
                 case CLASS_DIMENTION_INFO.DIMENTION_T2:
-                    this.InitialStatusPoint = 100u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_TRANSCENDENCE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
                     this.MaxStatusBoundary = 99u;
                     this.MinLevelBoundary = 1u;
                     this.MaxLevelBoundary = 99u;
                     break;
                 case CLASS_DIMENTION_INFO.DIMENTION_3:
-                    this.InitialStatusPoint = 100u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_TRANSCENDENCE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
-                    this.MaxStatusBoundary = 130u;
+                    this.MaxStatusBoundary = MAX_STATUS_VALUE;
                     this.MinLevelBoundary = 99u;
-                    this.MaxLevelBoundary = 200u;
+                    this.MaxLevelBoundary = MAX_NORMAL_BASE_LEVEL;
                     break;
                 case CLASS_DIMENTION_INFO.DIMENTION_EX:
-                    this.InitialStatusPoint = 48u;
+                    this.InitialStatusPoint = StatusInfomation.INITIAL_BASE_JOB_STATUS;
                     this.MinStatusBoundary = 1u;
-                    this.MaxStatusBoundary = 130u;
+                    this.MaxStatusBoundary = MAX_STATUS_VALUE;
                     this.MinLevelBoundary = 1u;
-                    this.MaxLevelBoundary = 200u;
+                    this.MaxLevelBoundary = MAX_EXTEND_BASE_LEVEL;
                     break;
             }
         }
     }
 
-    /// <summary>
-    /// These constants are not read anywhere in the shown code. The 48 and 100 values match the
-    /// InitialStatusPoint values set above.
-    /// </summary>
     public static class StatusInfomation
     {
         public const int INITIAL_BASE_JOB_STATUS = 48;
