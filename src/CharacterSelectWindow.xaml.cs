@@ -135,7 +135,7 @@ namespace RagDoram
         /// </summary>
         public void ClassSelectFinish()
         {
-            this.DialogResult = true; ;
+            this.DialogResult = true;
         }
 
         private void ToggleButton_Checked(object sender, RoutedEventArgs e)

@@ -85,8 +85,6 @@ namespace RagDoram
         /// </summary>
         private async void btnItemSearch_Click(object sender, RoutedEventArgs e)
         {
-            List<DBItemInfo> list = new List<DBItemInfo>();
-
             try
             {
                 buttonPreviousPage.Visibility = Visibility.Hidden;

@@ -521,11 +521,6 @@ namespace RagDoram
                     currPageStartIndex = newStartSearchIndex + 1;
                     currPageNum = currPageStartIndex;
 
-                    GlobalRagInfo.RagServerName selectServer = currSearchInfo.Server;
-                    
-                    RagDoramHelper doramHelper = new RagDoramHelper();
-                    List<RagItemInfo> tempSearchList = new List<RagItemInfo>();
-                    
                     if (btnCurrSelectPage != null)
                     {
                         btnCurrSelectPage.Background = new SolidColorBrush(System.Windows.Media.Colors.Transparent);

@@ -1039,13 +1039,11 @@ namespace RagDoram
         {
             StatusChangeInfo statusChanged = new StatusChangeInfo();
 
-            Int32 ChangeCount = changeLevel;
-
             try
             {
                 if (isIncrease == true)
                 {
-                    for (int i = 0; i < ChangeCount; i++)
+                    for (int i = 0; i < changeLevel; i++)
                     {
                         // The cap is checked before each step, so a shift step of 10 near the top
                         // stops early and only the levels actually crossed are counted.
@@ -1076,7 +1074,7 @@ namespace RagDoram
                     // Lowering is the mirror of raising: the level is decremented first and the
                     // gain for the new, lower level is taken back, so going down from 11 to 10
                     // refunds exactly what going up from 10 to 11 added.
-                    for (int i = 0; i < ChangeCount; i++)
+                    for (int i = 0; i < changeLevel; i++)
                     {
                         // The level never drops below the class minimum; at the minimum the loop
                         // stops and the delta stays as accumulated so far.

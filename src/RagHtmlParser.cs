@@ -178,8 +178,6 @@ namespace RagDoram
                 HtmlNodeCollection addInfoCollection = htmlDoc.DocumentNode.SelectSingleNode("//table[1]//tr[2]").SelectNodes("./td");
                 // Only the first two cells are read: cell 0 is the map or server text and cell 1
                 // is the dealer.
-                int iIndex = addInfoCollection.Count;
-
                 for (int i = 0; i < addInfoCollection.Count; i++)
                 {
                     if (i == 0)
@@ -451,9 +449,7 @@ namespace RagDoram
                         // The enum value is stored as its underlying integer.
                         addInfoNode.ClassType = System.Convert.ToInt32(classInfo);
 
-                        HtmlNode levelNode1 = node.SelectSingleNode("./th[not(@class)]");
                         addInfoNode.BaseLevel = System.Convert.ToInt32(node.SelectSingleNode("./th[not(@class)]").InnerText);
-                        HtmlNode statusNode = node.SelectNodes("./td")[0];
                         addInfoNode.statusStr = System.Convert.ToInt32(node.SelectNodes("./td")[0].InnerText);
                         addInfoNode.statusAgi = System.Convert.ToInt32(node.SelectNodes("./td")[1].InnerText);
                         addInfoNode.statusVit = System.Convert.ToInt32(node.SelectNodes("./td")[2].InnerText);
@@ -483,7 +479,7 @@ namespace RagDoram
         public BitmapImage Convert(System.Drawing.Bitmap src)
         {
             MemoryStream ms = new MemoryStream();
-            ((System.Drawing.Bitmap)src).Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+            src.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
             System.Windows.Media.Imaging.BitmapImage image = new System.Windows.Media.Imaging.BitmapImage();
             image.BeginInit();
             ms.Seek(0, System.IO.SeekOrigin.Begin);

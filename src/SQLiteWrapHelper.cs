@@ -85,7 +85,6 @@ namespace RagDoram
             {
                 if (String.IsNullOrEmpty(this.DatabaseFilePath) == false)
                 {
-                    string connectionString = ConnectionPrefixString + this.DatabaseFilePath;
                     // CreateDatabase builds the connection for this file. Connecting also creates
                     // the file and the iteminfo table when they are missing. That makes a first
                     // run against an empty folder work.
